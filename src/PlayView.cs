@@ -1,0 +1,174 @@
+using UnityEngine;
+using UnityEngine.UI;
+using Spine.Unity;
+using Spine;
+using GoogleMobileAds.Api;
+
+public class PlayView : MonoBehaviour {
+
+	public Transform buttonContainer;
+	public Image soundImage;
+
+	/// <summary>
+	/// This is set only when the button list opens and is cleared on the first replay, so each
+	/// opening allows one replay.
+	/// </summary>
+	bool canClickReplayButton = false;
+
+	void OnEnable()
+	{
+		SingletonMono<AdsManager>.instance.ShowAdsBanner(true);
+	}
+
+	void Start()
+	{
+		soundImage.sprite = SingletonMono<AudioManager>.instance.SoundStatusSprite;
+		ArrageButtons();
+	}
+
+	public void OnClickHomeButton()
+	{
+		// The menu ignores this button once the game has finished.
+		if (SingletonMono<GameManager>.instance.gameFinished) 
+		{
+			return;
+		}
+		SingletonMono<AudioManager>.instance.PlayButtonClickSound();
+		ToggleButtonList();
+	}
+
+	public void OnClickReplayButton(Button btn)
+	{
+		if (!canClickReplayButton) {
+			return;
+		}
+		canClickReplayButton = false;
+		SingletonMono<DataManager>.instance.replayCount++;
+		SingletonMono<ViewManager>.instance.HighlightButton(btn);
+		ToggleButtonList();
+		SingletonMono<GameManager>.instance.ResetGame(true);
+	}
+	
+	public void OnClickSoundButton(Button btn)
+	{
+		SingletonMono<ViewManager>.instance.HighlightButton(btn);
+		if (SingletonMono<AudioManager>.instance.SoundVolume > 0)
+		{
+			SingletonMono<AudioManager>.instance.SoundVolume = 0;
+		}
+		else
+		{
+			SingletonMono<AudioManager>.instance.SoundVolume = 1;	
+		}
+		soundImage.sprite = SingletonMono<AudioManager>.instance.SoundStatusSprite;
+	}
+	
+	public void OnClickRankingButton(Button btn)
+	{
+		SingletonMono<ViewManager>.instance.HighlightButton(btn);
+		// The list closes before the connection check, so it closes even when the offline dialog
+		// appears.
+		ToggleButtonList();
+		if (!Util.ConnectedToInternet()) {
+			SingletonMono<DialogManager>.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("No internet connection!", null));
+			return;
+		}
+		if (SingletonMono<GameCenterManager>.instance.connectedWithGameCenter)
+		{
+			SingletonMono<ViewManager>.instance.ShowView(ViewIndex.LeaderBoardView);
+		}
+		else 
+		{
+			SingletonMono<DialogManager>.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("You must login to Google Play to access Leaderboard.", null));
+		}
+	}
+	
+	public void OnClickBackButton(Button btn)
+	{
+		SingletonMono<ViewManager>.instance.HighlightButton(btn);
+		// The banner is hidden before the reload.
+		SingletonMono<AdsManager>.instance.ShowAdsBanner(false);
+		Application.LoadLevel(Application.loadedLevel);
+	}
+
+	public void OnClickRemoveAdsButton(Button btn)
+	{
+		SingletonMono<ViewManager>.instance.HighlightButton(btn);
+		ToggleButtonList();
+		if (!Util.ConnectedToInternet()) {
+			SingletonMono<DialogManager>.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("No internet connection!", null));
+			return;
+		}
+		SingletonMono<GameManager>.instance.ShowLoadingIndicator();
+		
+		SingletonMono<IAPManager>.instance.BuyProduct("net.velnonix.petcube.iap.removeads", delegate(bool success) {
+			SingletonMono<GameManager>.instance.HideLoadingIndicator();
+			if (success) 
+			{
+				SingletonMono<AudioManager>.instance.PlayPurchaseSuccessSound();
+				SingletonMono<DataManager>.instance.RemoveAds = true;
+				ArrageButtons();
+			}
+		});
+	}
+
+	public void OnClickHideButtonList()
+	{
+		// A tap outside closes the list only when the game is not playing.
+		if (!SingletonMono<GameManager>.instance.IsPlaying)
+		{
+			ToggleButtonList();
+		}
+	}
+
+	/// <summary>
+	/// Child 0's ObjectShowed stands for the whole container. Hiding sets the playing state, and
+	/// showing pauses and re-arms the replay button.
+	/// </summary>
+	void ToggleButtonList()
+	{
+		bool obStatus = buttonContainer.GetChild(0).GetComponent<MovableObject>().ObjectShowed;
+		if (obStatus)
+		{
+			for (int i = 0; i < buttonContainer.childCount; i++)
+			{
+				buttonContainer.GetChild(i).GetComponent<MovableObject>().HideObject();
+			}
+			SingletonMono<GameManager>.instance.gameState = GameState.GamePlaying;
+		}
+		else
+		{
+			for (int i = 0; i < buttonContainer.childCount; i++)
+			{
+				buttonContainer.GetChild(i).GetComponent<MovableObject>().ShowObject();
+			}
+			canClickReplayButton = true;
+			SingletonMono<GameManager>.instance.gameState = GameState.GamePaused;
+		}
+	}
+
+	/// <summary>
+	/// With ads removed, the remove-ads button is hidden and the last child takes its target
+	/// position. This happens only if that button comes before the last child.
+	/// </summary>
+	void ArrageButtons()
+	{
+		if (SingletonMono<DataManager>.instance.RemoveAds) 
+		{
+			Vector3 temp = Vector3.zero;
+			for (int i = 0; i < buttonContainer.childCount; i++)
+			{
+				Transform btn = buttonContainer.GetChild(i);
+				if (btn.name == "btnRemoveAds")
+				{
+					btn.gameObject.SetActive(false);
+					temp = btn.GetComponent<MovableObject>().targetPosition;
+				}
+				else if (i == buttonContainer.childCount - 1)
+				{
+					btn.GetComponent<MovableObject>().targetPosition = temp;
+				}
+			}
+		}
+	}
+}
