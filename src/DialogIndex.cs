@@ -1,0 +1,5 @@
+public enum DialogIndex
+{
+	BasicDialog,
+	ConfirmationDialog,
+}
