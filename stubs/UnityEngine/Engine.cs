@@ -37,6 +37,12 @@ namespace UnityEngine
 		/// </summary>
 		public static void Launch(Action buildScene)
 		{
+			foreach (GameObject go in objects)
+			{
+				foreach (Component c in go.components)
+					c.destroyed = true;
+				go.destroyed = true;
+			}
 			objects.Clear();
 			behaviours.Clear();
 			coroutines.Clear();

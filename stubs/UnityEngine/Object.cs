@@ -85,6 +85,8 @@ namespace UnityEngine
 			return c;
 		}
 
+		public static GameObject Find(string name) { return Engine.objects.Find(go => go.activeInHierarchy && go.name == name); }
+
 		public void SendMessage(string methodName)
 		{
 			foreach (Component c in components.ToArray())
