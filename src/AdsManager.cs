@@ -8,6 +8,10 @@ public class AdsManager : SingletonMono<AdsManager> {
 
     public bool NotShowAds;
 
+	void Start(){
+		InitAdsIfNeeded ();
+	}
+
 	/// <summary>
 	/// The controller object is enabled only when ads are allowed, so with NotShowAds set it stays
 	/// inactive.

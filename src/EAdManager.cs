@@ -93,6 +93,12 @@ public class EAdManager : MonoBehaviour {
 		RequestMoreAds ();
 	}
 
+	void OnDestroy()
+	{
+		// The video ad outlives a scene reload: only the new scene's controller may start the round.
+		rewardBasedVideo.OnAdClosed -= HandleRewardBasedVideoClosed;
+	}
+
 	private void RequestBanner()
 	{
 		string bannerId = "ca-app-pub-0000000000000000/BANNER_AD_UNIT_ID";

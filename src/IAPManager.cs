@@ -39,6 +39,14 @@ public class IAPManager : SingletonMono<IAPManager>
 		SoomlaStore.Initialize(new IAPAssets());
 	}
 
+	void OnDestroy(){
+		// The store's events outlive a scene reload: only the new scene's manager may answer them.
+		StoreEvents.OnSoomlaStoreInitialized -= onSoomlaStoreInitialized;
+		StoreEvents.OnItemPurchased -= onProductPurchasedCompleted;
+		StoreEvents.OnMarketPurchaseCancelled -= onMarketPurchaseCancelled;
+		StoreEvents.OnRestoreTransactionsFinished -= onRestoreTransactionsFinished;
+	}
+
 	/// <summary>
 	/// A null successBlock keeps the callback from an earlier call, and that callback may receive
 	/// this result.
