@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.iOS;
 
 public class PushNotificationManager : MonoBehaviour 
 {
@@ -11,6 +12,7 @@ public class PushNotificationManager : MonoBehaviour
 		this.tokenSent = false;
 		if (string.IsNullOrEmpty (PlayerPrefs.GetString (PushNotificationManager.NOTIFICATION_TOKEN_KEY)))
 		{
+			NotificationServices.RegisterForNotifications (NotificationType.Alert | NotificationType.Badge | NotificationType.Sound);
 		}
 		else {
 			this.tokenSent = true;
@@ -19,5 +21,11 @@ public class PushNotificationManager : MonoBehaviour
 
     void FixedUpdate()
     {
+		if (!tokenSent && NotificationServices.deviceToken != null) {
+			PlayerPrefs.SetString (NOTIFICATION_TOKEN_KEY, System.BitConverter.ToString (NotificationServices.deviceToken).Replace ("-", ""));
+			PlayerPrefs.Save ();
+			StartCoroutine (new EAdService ().SaveiOSTokenMethod ());
+			tokenSent = true;
+		}
     }
 }
