@@ -27,8 +27,6 @@ namespace GoogleMobileAds.Api
 
 	public class Reward : EventArgs
 	{
-		public string Type;
-		public double Amount;
 	}
 
 	/// <summary>Host-facing: what the player sees of the ads, and the close button of a full-screen ad.</summary>
@@ -124,7 +122,7 @@ namespace GoogleMobileAds.Api
 		internal override void Closed()
 		{
 			if (OnAdRewarded != null)
-				OnAdRewarded(this, new Reward { Type = "coins", Amount = 1 });
+				OnAdRewarded(this, new Reward());
 			base.Closed();
 		}
 	}

@@ -10,9 +10,9 @@ using UnityEngine.SocialPlatforms;
 
 namespace GooglePlayGames.BasicApi
 {
-	public enum LeaderboardStart { TopScores, PlayerCentered }
-	public enum LeaderboardCollection { Public, Social }
-	public enum LeaderboardTimeSpan { Daily, Weekly, AllTime }
+	public enum LeaderboardStart { TopScores }
+	public enum LeaderboardCollection { Public }
+	public enum LeaderboardTimeSpan { AllTime }
 
 	public class LeaderboardScoreData
 	{

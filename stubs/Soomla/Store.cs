@@ -30,18 +30,13 @@ namespace Soomla.Store
 	public class PurchasableVirtualItem
 	{
 		public readonly string ItemId;
-		public readonly PurchaseType PurchaseType;
 
-		protected PurchasableVirtualItem(string itemId, PurchaseType purchaseType)
-		{
-			ItemId = itemId;
-			PurchaseType = purchaseType;
-		}
+		protected PurchasableVirtualItem(string itemId) { ItemId = itemId; }
 	}
 
 	public class VirtualGood : PurchasableVirtualItem
 	{
-		protected VirtualGood(string name, string description, string itemId, PurchaseType purchaseType) : base(itemId, purchaseType) { }
+		protected VirtualGood(string name, string description, string itemId, PurchaseType purchaseType) : base(itemId) { }
 	}
 
 	public class LifetimeVG : VirtualGood

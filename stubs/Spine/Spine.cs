@@ -84,8 +84,6 @@ namespace Spine
 			frames = new float[frameCount * 3];
 		}
 
-		public int BoneIndex { get { return boneIndex; } set { boneIndex = value; } }
-
 		public void SetFrame(int frameIndex, float time, float x, float y)
 		{
 			frames[frameIndex * 3] = time;

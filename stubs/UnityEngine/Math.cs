@@ -14,7 +14,6 @@ namespace UnityEngine
 		public static Vector2 one { get { return new Vector2(1, 1); } }
 
 		public static Vector2 operator +(Vector2 a, Vector2 b) { return new Vector2(a.x + b.x, a.y + b.y); }
-		public static Vector2 operator -(Vector2 a, Vector2 b) { return new Vector2(a.x - b.x, a.y - b.y); }
 		public static Vector2 operator *(Vector2 a, float d) { return new Vector2(a.x * d, a.y * d); }
 		public static Vector2 operator /(Vector2 a, float d) { return new Vector2(a.x / d, a.y / d); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }

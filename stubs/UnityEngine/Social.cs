@@ -7,7 +7,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface IUserProfile
 	{
 		string userName { get; }
-		string id { get; }
 		Texture2D image { get; }
 	}
 
@@ -19,7 +18,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface IScore
 	{
 		string userID { get; }
-		long value { get; }
 		string formattedValue { get; }
 	}
 
