@@ -177,6 +177,7 @@ public class GameManager : SingletonMono<GameManager> {
 	/// then.
 	/// </summary>
 	public void ResetGame(bool spawnNextPet = false){
+		CancelInvoke ("SpawnNextPet");
 		gameFinished = false;
 		meetFinishedLine = false;
 		for (int i = 0; i < mainBoard.childCount; ++i) {

@@ -32,7 +32,7 @@ public class ViewTests
 		Assert.True(Play.Shows("GameOverView"));
 		Play.Do("click btnReplay");
 		AssertNewRound();
-		Play.Do("click btnMenu", "click btnReplay");
+		Play.Do("wait 0.5", "tap", "click btnMenu", "click btnReplay");
 		AssertNewRound();
 		Assert.Equal(3, Play.data.replayCount);
 	}
