@@ -33,23 +33,24 @@ public static class Game
 	public static bool Command(string line)
 	{
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		string argument = words.Length > 1 ? words[1] : "";
 		switch (words.Length == 0 ? "" : words[0])
 		{
 		case "tap":
 			Engine.Tap(words.Length > 2 ? Number(words[1]) : UnityEngine.Screen.width / 2, words.Length > 2 ? Number(words[2]) : UnityEngine.Screen.height / 2);
 			break;
 		case "click":
-			Button button = FindButton(words.Length > 1 ? words[1] : "");
+			Button button = FindButton(argument);
 			if (button == null)
-				Console.WriteLine("no active button " + (words.Length > 1 ? words[1] : ""));
+				Console.WriteLine("no active button " + argument);
 			else
 				Engine.Frame(button.onClick.Invoke);
 			break;
 		case "wait":
-			Engine.Wait(words.Length > 1 ? Number(words[1]) : 1);
+			Engine.Wait(argument != "" ? Number(argument) : 1);
 			break;
 		case "net":
-			Application.internetReachability = words.Length > 1 && words[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+			Application.internetReachability = argument == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
 			break;
 		case "closead":
 			Engine.Frame(AdScreen.Close);

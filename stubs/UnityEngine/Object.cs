@@ -87,12 +87,7 @@ namespace UnityEngine
 
 		public static GameObject Find(string name) { return Engine.objects.Find(go => go.activeInHierarchy && go.name == name); }
 
-		public void SendMessage(string methodName)
-		{
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour)
-					Engine.Send((MonoBehaviour)c, methodName);
-		}
+		public void SendMessage(string methodName) { Engine.SendToObject(this, methodName, null); }
 	}
 
 	public class Component : Object

@@ -98,15 +98,13 @@ namespace UnityEngine
 				body.velocity += gravity * body.gravityScale * dt;
 				body.transform.position += (Vector3)(body.velocity * dt);
 			}
-			List<BoxCollider2D> colliders = new List<BoxCollider2D>(Array.FindAll(Engine.Find<BoxCollider2D>(), c => c.enabled));
+			BoxCollider2D[] colliders = Array.FindAll(Engine.Find<BoxCollider2D>(), c => c.enabled);
+			Rigidbody2D[] bodies = Array.ConvertAll(colliders, c => c.attachedRigidbody);
 			List<Tuple<BoxCollider2D, BoxCollider2D>> pairs = new List<Tuple<BoxCollider2D, BoxCollider2D>>();
-			for (int i = 0; i < colliders.Count; i++)
-				for (int j = i + 1; j < colliders.Count; j++)
-				{
-					Rigidbody2D a = colliders[i].attachedRigidbody, b = colliders[j].attachedRigidbody;
-					if ((a != null || b != null) && a != b)
+			for (int i = 0; i < colliders.Length; i++)
+				for (int j = i + 1; j < colliders.Length; j++)
+					if ((bodies[i] != null || bodies[j] != null) && bodies[i] != bodies[j])
 						pairs.Add(Tuple.Create(colliders[i], colliders[j]));
-				}
 			// Solid pairs first, lowest first, so that a stack settles from the bottom up.
 			pairs.Sort((p, q) => Bottom(p).CompareTo(Bottom(q)));
 			HashSet<Tuple<BoxCollider2D, BoxCollider2D>> touching = new HashSet<Tuple<BoxCollider2D, BoxCollider2D>>();
