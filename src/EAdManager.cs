@@ -186,6 +186,9 @@ public class EAdManager : MonoBehaviour {
 
 	public void HandleAdFailedToLoad(object sender, AdFailedToLoadEventArgs args)
 	{
+		// The failed banner is dropped, so the next show requests a new one.
+		bannerView.Destroy ();
+		bannerView = null;
 		print("HandleFailedToReceiveAd event received with message: "
 			+ args.Message);
 	}

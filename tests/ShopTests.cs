@@ -112,6 +112,18 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void ABannerThatFailedToLoadOfflineIsRequestedAgainOnline()
+	{
+		Play.Start();
+		Play.Do("net off", "tap");
+		Assert.False(AdScreen.bannerVisible);
+		Play.Do("net on");
+		Play.CrossUntouched();
+		Play.Do("click btnReplay");
+		Assert.True(AdScreen.bannerVisible);
+	}
+
+	[Fact]
 	public void OnlyEveryThirdReplayFromTheSixthShowsAnAdAndNeverWithAdsRemovedOrOff()
 	{
 		Play.Start();

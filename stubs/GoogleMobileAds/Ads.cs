@@ -1,5 +1,5 @@
-// Stand-in for the Google Mobile Ads plug-in: ads load at once and raise OnAdLoaded; a loaded banner
-// shows; Show puts an interstitial or a video on screen (printed) until the host closes it through
+// Stand-in for the Google Mobile Ads plug-in: ads load at once and raise OnAdLoaded, or OnAdFailedToLoad
+// while the device is offline; a loaded banner shows; Show puts an interstitial or a video on screen (printed) until the host closes it through
 // AdScreen, which rewards a video, then raises OnAdClosed. No ad network is reached.
 using System;
 
@@ -67,11 +67,18 @@ namespace GoogleMobileAds.Api
 
 		public bool IsLoaded() { return loaded; }
 
-		protected void Load()
+		protected bool Load()
 		{
+			if (UnityEngine.Application.internetReachability == UnityEngine.NetworkReachability.NotReachable)
+			{
+				if (OnAdFailedToLoad != null)
+					OnAdFailedToLoad(this, new AdFailedToLoadEventArgs { Message = "Network Error" });
+				return false;
+			}
 			loaded = true;
 			if (OnAdLoaded != null)
 				OnAdLoaded(this, EventArgs.Empty);
+			return true;
 		}
 
 		public virtual void Show()
@@ -133,8 +140,8 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			Load();
-			Show();
+			if (Load())
+				Show();
 		}
 
 		public override void Show()
