@@ -235,8 +235,12 @@ public class GameManager : SingletonMono<GameManager> {
 	void SpawnNextPet(){
 		finishedLine.SetActive (false);
 		petDropped = false;
-		// The pool is never refilled here; if it empties before a stage clear, Random.Range(0, 0)
-		// returns 0 and indexing the empty list throws.
+		// A stage that outlasts the pool deals from every type again.
+		if (availablePetTypes.Count == 0) {
+			for (int i = 1; i <= 9; i++) {
+				availablePetTypes.Add (i);
+			}
+		}
 		int rand = Random.Range (0, availablePetTypes.Count);
 		PetType petType = (PetType)availablePetTypes [rand];
 		availablePetTypes.RemoveAt (rand);

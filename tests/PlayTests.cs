@@ -67,6 +67,34 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void OnATabletsScreenAStageOutlastsThePoolOfPetsAndANinthOneFlies()
+	{
+		Screen.width = 1536;
+		Screen.height = 2048;
+		try
+		{
+			Play.Start();
+			Play.Do("tap");
+			for (int i = 0; i < 8; i++)
+				Play.DropAt(0);
+			Play.Do("wait 2");
+			Assert.Equal(2.85f, Play.game.curPet.GetComponent<SmoothMove>().movingTime, 3);
+			float baseX = Play.game.mainBoard.GetChild(0).position.x;
+			for (int i = 0; i < 8; i++)
+				Play.DropAt(baseX);
+			Play.Do("wait 1.1");
+			Assert.Equal(10, Play.game.mainBoard.childCount);
+			Assert.NotNull(Play.game.curPet.GetComponent<SmoothMove>());
+			Assert.False(Play.game.gameFinished);
+		}
+		finally
+		{
+			Screen.width = 1080;
+			Screen.height = 1920;
+		}
+	}
+
+	[Fact]
 	public void AMissEndsTheRoundWithTheNewBestOrTheGameOverView()
 	{
 		Play.Start();

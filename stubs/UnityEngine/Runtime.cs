@@ -15,8 +15,8 @@ namespace UnityEngine
 
 	public static class Screen
 	{
-		public static int width { get { return 1080; } }
-		public static int height { get { return 1920; } }
+		public static int width = 1080;
+		public static int height = 1920;
 	}
 
 	// The main camera sees a world 10 units high, centred on the origin.
