@@ -20,6 +20,8 @@ public class EAdController
 				AdResponse rs = o as AdResponse;
 				if (o.ToString ().Equals ("error") || rs.ErrorCode != 0) {
 					Debug.Log ("Error");
+					// Cleared, so the next call asks again rather than waiting for tomorrow.
+					PlayerPrefs.SetString ("ADS_EXPIRED_KEY", string.Empty);
 				}
 				else{
 

@@ -118,8 +118,7 @@ public class GameManager : SingletonMono<GameManager> {
 
 	/// <summary>
 	/// Each stage allows one more big pet, raises their possible size and shortens the crossing
-	/// time by 0.15 s (3, 2.85, 2.7 ...); nothing stops flyingTime from reaching zero or below
-	/// after 20 stages.
+	/// time by 0.15 s (3, 2.85, 2.7 ...), never below 0.15 s.
 	/// </summary>
 	void MakeGameHarder(){
 		SingletonMono<AudioManager> .instance.PlayNextStageSoundSound();
@@ -127,7 +126,7 @@ public class GameManager : SingletonMono<GameManager> {
 		bigPetNumber++;
 		sizeLevel++;
 		bigPetCount = 0;
-		flyingTime -= 0.15f;
+		flyingTime = Mathf.Max (flyingTime - 0.15f, 0.15f);
 	}
 
 	/// <summary>

@@ -90,7 +90,7 @@ public class LeaderBoardScrollView: MonoBehaviour {
 				grid.GetComponent<RectTransform>().offsetMin += new Vector2(0, posY);
 				grid.GetComponent<RectTransform>().offsetMax = new Vector2(0, posY);
 			}
-			ShowScrollBar(false);
+			ShowScrollBar(true);
 		}
 		else 
 		{

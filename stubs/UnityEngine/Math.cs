@@ -1,9 +1,14 @@
 // Stand-in for Unity's value types: Vector2, Vector3, Quaternion, Color and Rect, with the operators the
-// game uses.
+// game uses, and Mathf.
 using System;
 
 namespace UnityEngine
 {
+	public static class Mathf
+	{
+		public static float Max(float a, float b) { return Math.Max(a, b); }
+	}
+
 	public struct Vector2
 	{
 		public float x, y;
