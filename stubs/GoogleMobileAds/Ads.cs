@@ -1,6 +1,7 @@
 // Stand-in for the Google Mobile Ads plug-in: ads load at once and raise OnAdLoaded, or OnAdFailedToLoad
-// while the device is offline; a loaded banner shows; Show puts an interstitial or a video on screen (printed) until the host closes it through
-// AdScreen, which rewards a video, then raises OnAdClosed. No ad network is reached.
+// while the device is offline; a loaded banner shows; Show puts an interstitial or a video on screen
+// (printed) until the host closes it through AdScreen, which rewards a video, then raises OnAdClosed. No
+// ad network is reached.
 using System;
 
 namespace GoogleMobileAds.Api
