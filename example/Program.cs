@@ -96,7 +96,7 @@ public static class Game
 		foreach (Image i in UnityEngine.Object.FindObjectsOfType<Image>())
 			if (i.sprite != null)
 				images.Add(i.name + " " + i.sprite.name);
-		GameManager game = SingletonMono<GameManager>.instance;
+		GameManager game = GameManager.instance;
 		for (int i = 0; game != null && i < game.mainBoard.childCount; i++)
 		{
 			Transform pet = game.mainBoard.GetChild(i);

@@ -32,8 +32,8 @@ public class AdsController : EAdManager {
     /// </summary>
     void UserDidCloseAds()
     {
-        SingletonMono<ViewManager>.instance.HideView();     
-        SingletonMono<GameManager>.instance.ResetGame(true);
+        ViewManager.instance.HideView();     
+        GameManager.instance.ResetGame(true);
     }
 
     #endregion

@@ -25,13 +25,13 @@ public class AdsManager : SingletonMono<AdsManager> {
 
     public bool ShowAds()
     {
-        if (NotShowAds || SingletonMono<DataManager>.instance.RemoveAds)
+        if (NotShowAds || DataManager.instance.RemoveAds)
         {
             return false;
         }
 
         // Shows only from the sixth replay on and only on every third count: 6, 9, 12 and so on.
-        if (SingletonMono<DataManager>.instance.replayCount > 4 && SingletonMono<DataManager>.instance.replayCount % 3 == 0  && adsController.hasAd())
+        if (DataManager.instance.replayCount > 4 && DataManager.instance.replayCount % 3 == 0  && adsController.hasAd())
         {
 			adsController.ShowAds ();
             return true;
@@ -44,7 +44,7 @@ public class AdsManager : SingletonMono<AdsManager> {
     {
         // Even a request to show is turned into a hide when ads are off, so an already visible
         // banner is removed.
-        if (NotShowAds || SingletonMono<DataManager>.instance.RemoveAds)
+        if (NotShowAds || DataManager.instance.RemoveAds)
         {
             adsController.ShowBanner(false);
             return;

@@ -43,7 +43,7 @@ public class BasicDialog : BaseDialog
 
 	public void OnButtonOK()
 	{
-		SingletonMono<DialogManager>.instance.Hide ();
+		DialogManager.instance.Hide ();
 		if (action != null) {
 			action ();
 		}

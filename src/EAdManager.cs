@@ -39,13 +39,13 @@ public class EAdManager : MonoBehaviour {
 	{
 		if (rewardBasedVideo.IsLoaded ())
 		{// Show reward video
-			SingletonMono<KPIManager> .instance .CallLogAction (KPIElement.ShowAdmobVideoAds.ToString());
+			KPIManager.instance .CallLogAction (KPIElement.ShowAdmobVideoAds.ToString());
 			this.rewardBasedVideo.Show ();
 
 		} 
 		else if (interstitial.IsLoaded ()) 
 		{// Show interstitial
-			SingletonMono<KPIManager> .instance .CallLogAction (KPIElement.ShowAdmobAds.ToString());
+			KPIManager.instance .CallLogAction (KPIElement.ShowAdmobAds.ToString());
 			interstitial.Show ();
 		}
 	}

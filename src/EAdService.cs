@@ -60,7 +60,7 @@ public class EAdService
 			string notifToken = PlayerPrefs.GetString (PushNotificationManager.NOTIFICATION_TOKEN_KEY, "example.petcube.iospushtoken");
             Dictionary<string, string> dicCompact = new Dictionary<string, string>();
             dicCompact.Add("key", "YOUR_ACCESS_KEY");
-			dicCompact.Add("id", SingletonMono<KPIManager> .instance.kpiID);
+			dicCompact.Add("id", KPIManager.instance.kpiID);
 			dicCompact.Add("notification_token", notifToken);
 			dicCompact.Add("token", string.Empty);
 

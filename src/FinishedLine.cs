@@ -9,10 +9,10 @@ public class FinishedLine : MonoBehaviour {
     void OnTriggerEnter2D(Collider2D other)
     {
         //not meet finished line before
-        if (!SingletonMono<GameManager>.instance.meetFinishedLine && other.gameObject.tag == "PetCube")
+        if (!GameManager.instance.meetFinishedLine && other.gameObject.tag == "PetCube")
         {
             Debug.LogError("Meet finish line with object " + other.gameObject.name);
-            SingletonMono<GameManager>.instance.meetFinishedLine = true;
+            GameManager.instance.meetFinishedLine = true;
             gameObject.SetActive(false);
         }
     }

@@ -35,7 +35,7 @@ public class GameManager : SingletonMono<GameManager> {
     {
         // Taps are ignored while a view, a dialog or the loading indicator is up, even in the
         // playing state.
-        get { return gameState == GameState.GamePlaying && !SingletonMono<ViewManager>.instance.IsShowingView && !SingletonMono<DialogManager>.instance.IsShowingDialog && !IsLoading; }
+        get { return gameState == GameState.GamePlaying && !ViewManager.instance.IsShowingView && !DialogManager.instance.IsShowingDialog && !IsLoading; }
     }
 	// Use this for initialization
 	void Start () {
@@ -105,7 +105,7 @@ public class GameManager : SingletonMono<GameManager> {
 		case TouchPhase.Began:
 			if (!gameFinished) {
 				if (!mainPlayUI.activeInHierarchy) {
-					SingletonMono<ViewManager>.instance.HideView();
+					ViewManager.instance.HideView();
 					mainPlayUI.SetActive (true);
 				}
 				DropFlyingPet ();
@@ -121,7 +121,7 @@ public class GameManager : SingletonMono<GameManager> {
 	/// time by 0.15 s (3, 2.85, 2.7 ...), never below 0.15 s.
 	/// </summary>
 	void MakeGameHarder(){
-		SingletonMono<AudioManager> .instance.PlayNextStageSoundSound();
+		AudioManager.instance.PlayNextStageSoundSound();
 		ShowTextEffect (PetCubeTextEffect.NextStage);
 		bigPetNumber++;
 		sizeLevel++;
@@ -137,7 +137,7 @@ public class GameManager : SingletonMono<GameManager> {
 			Transform child = mainBoard.GetChild (i);
 			child.GetComponent<PetControl> ().PlayDisappearAnim ();
 		}
-		SingletonMono<AudioManager> .instance.PlayPetDisappearSound();
+		AudioManager.instance.PlayPetDisappearSound();
 		// Matches the 0.3 s destroy delay in PlayDisappearAnim, so the old pets are gone before
 		// the new base is spawned.
 		yield return new WaitForSeconds (0.3f);
@@ -203,7 +203,7 @@ public class GameManager : SingletonMono<GameManager> {
 		// Only a full restart clears score data and resumes spawning; otherwise the board is just
 		// prepared.
 		if (spawnNextPet) {  
-			SingletonMono<DataManager>.instance.ResetData();
+			DataManager.instance.ResetData();
 			Invoke ("SpawnNextPet", 1f);
 		}
 	}
@@ -213,7 +213,7 @@ public class GameManager : SingletonMono<GameManager> {
 		if (petDropped)
 			return;
 		//play sound TapScreen
-		SingletonMono<AudioManager>.instance.PlayTapScreenSound();
+		AudioManager.instance.PlayTapScreenSound();
 
 		float extraForce = 0 ;
 		int stackCount = mainBoard.childCount;
@@ -294,7 +294,7 @@ public class GameManager : SingletonMono<GameManager> {
 			if (curTextEffect != null)
 				Destroy (curTextEffect);
 			//report game center
-			SingletonMono<GameCenterManager>.instance.ReportScore(SingletonMono<DataManager>.instance.score);
+			GameCenterManager.instance.ReportScore(DataManager.instance.score);
 			
 			gameFinished = true;
 			PetsCry ();
@@ -305,14 +305,14 @@ public class GameManager : SingletonMono<GameManager> {
 	IEnumerator DoFinishGame(){
 		// Leaves time for the cry animation before a result view appears.
 		yield return new WaitForSeconds(2f);
-		if (SingletonMono<DataManager>.instance.score > SingletonMono<DataManager>.instance.BestScore) {
-			SingletonMono<DataManager>.instance.BestScore = SingletonMono<DataManager>.instance.score;
-			SingletonMono<ViewManager> .instance.ShowView (ViewIndex.VictoryView);
+		if (DataManager.instance.score > DataManager.instance.BestScore) {
+			DataManager.instance.BestScore = DataManager.instance.score;
+			ViewManager.instance.ShowView (ViewIndex.VictoryView);
 		} else {
 			// The short wait runs only when an ad was actually shown.
-			if(SingletonMono<AdsManager>.instance.ShowAds ())
+			if(AdsManager.instance.ShowAds ())
 				yield return new WaitForSeconds(0.5f);
-			SingletonMono<ViewManager> .instance.ShowView (ViewIndex.GameOverView);
+			ViewManager.instance.ShowView (ViewIndex.GameOverView);
 		}
 		yield return null;
 	}
@@ -326,7 +326,7 @@ public class GameManager : SingletonMono<GameManager> {
 	}
 
 	public void ShowTextEffect(PetCubeTextEffect textType, float moveTime = 0.3f){
-		GameObject _target = SingletonMono<DataManager>.instance.dicTextEffect [textType];
+		GameObject _target = DataManager.instance.dicTextEffect [textType];
 		GameObject tmpGO = Instantiate (_target) as GameObject;
 		tmpGO.transform.position = new Vector3(0f, 1.5f, 0f);
 		tmpGO.transform.localScale = Vector3.zero;
@@ -370,7 +370,7 @@ public class GameManager : SingletonMono<GameManager> {
 	void ConnectTimeout(){
 		CancelInvoke ("ConnectTimeout");
 		loadingUI.SetActive (false);
-		SingletonMono<DialogManager>.instance.ShowDialog(DialogIndex.BasicDialog, new BasicDialogParam("Request timeout!", null));
+		DialogManager.instance.ShowDialog(DialogIndex.BasicDialog, new BasicDialogParam("Request timeout!", null));
 	}
 
 	void OnDestroy(){

@@ -6,7 +6,7 @@ public class GroundControl : MonoBehaviour {
 		if (other.gameObject.tag == "PetCube") {
 			Debug.LogError ("Gameover wall roi pa!!!!");
 			// Any pet reaching this trigger ends the game.
-			SingletonMono<GameManager> .instance.GameOver ();
+			GameManager.instance.GameOver ();
 		}
 	}
 }

@@ -10,7 +10,7 @@ public class HomeView : MonoBehaviour {
 
 	void Start()
 	{
-		imgSoundStatus.sprite = SingletonMono<AudioManager>.instance.SoundStatusSprite;
+		imgSoundStatus.sprite = AudioManager.instance.SoundStatusSprite;
 		// atFirst is true so that, if ads are already removed at start, the restore button is
 		// hidden as well.
 		ArrageButtons(true);
@@ -21,60 +21,60 @@ public class HomeView : MonoBehaviour {
 
 	public void OnClickMoreGameButton(Button btn)
 	{
-		SingletonMono<KPIManager>.instance.CallLogAction(KPIElement.ClickMoreGame.ToString());
-		SingletonMono<ViewManager>.instance.HighlightButton(btn);
+		KPIManager.instance.CallLogAction(KPIElement.ClickMoreGame.ToString());
+		ViewManager.instance.HighlightButton(btn);
 		Application.OpenURL("http://www.velnonix.com"); 
 	}
 
 	public void OnClickSoundButton(Button btn)
 	{
-		SingletonMono<ViewManager>.instance.HighlightButton(btn);
+		ViewManager.instance.HighlightButton(btn);
 		// Any volume above 0 mutes; a muted game goes back to full volume 1.
-		if (SingletonMono<AudioManager>.instance.SoundVolume > 0)
+		if (AudioManager.instance.SoundVolume > 0)
 		{
-			SingletonMono<AudioManager>.instance.SoundVolume = 0;
+			AudioManager.instance.SoundVolume = 0;
 		}
 		else
 		{
-			SingletonMono<AudioManager>.instance.SoundVolume = 1;	
+			AudioManager.instance.SoundVolume = 1;	
 		}
-		imgSoundStatus.sprite = SingletonMono<AudioManager>.instance.SoundStatusSprite;
+		imgSoundStatus.sprite = AudioManager.instance.SoundStatusSprite;
 	}
 
 	public void OnClickRankingButton(Button btn)
 	{
-		SingletonMono<ViewManager>.instance.HighlightButton(btn);
+		ViewManager.instance.HighlightButton(btn);
 		if (!Util.ConnectedToInternet()) {
-			SingletonMono<DialogManager>.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("No internet connection!", null));
+			DialogManager.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("No internet connection!", null));
 			return;
 		}	
 
-		if (SingletonMono<GameCenterManager>.instance.connectedWithGameCenter)
+		if (GameCenterManager.instance.connectedWithGameCenter)
 		{
-			SingletonMono<ViewManager>.instance.ShowView(ViewIndex.LeaderBoardView);
+			ViewManager.instance.ShowView(ViewIndex.LeaderBoardView);
 		}
 		else 
 		{
-			SingletonMono<DialogManager>.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("You must login to Google Play to access Leaderboard.", null));
+			DialogManager.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("You must login to Google Play to access Leaderboard.", null));
 		}
 	}
 
 	public void OnClickRemoveAdsButton(Button btn)
 	{
-		SingletonMono<ViewManager>.instance.HighlightButton(btn);
+		ViewManager.instance.HighlightButton(btn);
 		if (!Util.ConnectedToInternet()) {
-			SingletonMono<DialogManager>.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("No internet connection!", null));
+			DialogManager.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("No internet connection!", null));
 			return;
 		}
-		SingletonMono<GameManager>.instance.ShowLoadingIndicator();
+		GameManager.instance.ShowLoadingIndicator();
 		// The callback hides the loading indicator on both outcomes. A failed purchase shows no
 		// dialog.
-		SingletonMono<IAPManager>.instance.BuyProduct("net.velnonix.petcube.iap.removeads", delegate(bool success) {
-			SingletonMono<GameManager>.instance.HideLoadingIndicator();
+		IAPManager.instance.BuyProduct("net.velnonix.petcube.iap.removeads", delegate(bool success) {
+			GameManager.instance.HideLoadingIndicator();
 			if (success) 
 			{
-				SingletonMono<AudioManager>.instance.PlayPurchaseSuccessSound();
-				SingletonMono<DataManager>.instance.RemoveAds = true;
+				AudioManager.instance.PlayPurchaseSuccessSound();
+				DataManager.instance.RemoveAds = true;
 				ArrageButtons();	
 			}
 		});
@@ -83,17 +83,17 @@ public class HomeView : MonoBehaviour {
 	public void OnClickRestoreAdsButton()
 	{
 		if (!Util.ConnectedToInternet()) {
-			SingletonMono<DialogManager>.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("No internet connection!", null));
+			DialogManager.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("No internet connection!", null));
 			return;
 		}
-		SingletonMono<GameManager>.instance.ShowLoadingIndicator();
-		SingletonMono<IAPManager>.instance.RestoreTransactions(delegate(bool success) 
+		GameManager.instance.ShowLoadingIndicator();
+		IAPManager.instance.RestoreTransactions(delegate(bool success) 
 		{
-			SingletonMono<GameManager>.instance.HideLoadingIndicator();
+			GameManager.instance.HideLoadingIndicator();
 			if (success)
 			{
-				SingletonMono<AudioManager>.instance.PlayPurchaseSuccessSound();
-				SingletonMono<DataManager>.instance.RemoveAds = true;
+				AudioManager.instance.PlayPurchaseSuccessSound();
+				DataManager.instance.RemoveAds = true;
 				// ArrageButtons hides the restore button only when atFirst is set, so a restore
 				// hides it here.
 				btnRestore.SetActive(false);
@@ -101,7 +101,7 @@ public class HomeView : MonoBehaviour {
 			}
 			else
 			{
-				SingletonMono<DialogManager>.instance.ShowDialog(DialogIndex.BasicDialog, new BasicDialogParam("Restore IAP failed!", null));
+				DialogManager.instance.ShowDialog(DialogIndex.BasicDialog, new BasicDialogParam("Restore IAP failed!", null));
 			}
 		});
 	}
@@ -112,7 +112,7 @@ public class HomeView : MonoBehaviour {
 	/// </summary>
 	private void ArrageButtons(bool atFirst = false)
 	{
-		if (btnRemoveAds.activeInHierarchy && SingletonMono<DataManager>.instance.RemoveAds)
+		if (btnRemoveAds.activeInHierarchy && DataManager.instance.RemoveAds)
 		{
 			// The loop stops one short of childCount, so the last child is never visited.
 			for (int i = 0; i < transform.childCount - 1; i++)
@@ -133,7 +133,7 @@ public class HomeView : MonoBehaviour {
 						Vector2 pos = btn.GetComponent<RectTransform>().anchoredPosition;
 						// Other buttons move right by 80 times scaleFactor. At scaleFactor 2 that
 						// is 160 units.
-						pos.x += 80 * SingletonMono<GameManager>.instance.scaleFactor;
+						pos.x += 80 * GameManager.instance.scaleFactor;
 						btn.GetComponent<RectTransform>().anchoredPosition = pos;						
 					}
 				}

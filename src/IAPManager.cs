@@ -144,13 +144,13 @@ public class IAPManager : SingletonMono<IAPManager>
 			restoredCount ++;
 			Debug.LogError("Restore successfully product: " + pvi.ItemId);
 
-			SingletonMono<KPIManager>.instance.CallLogAction (KPIElement.ShopRestoreSuccessProduct.ToString() + "_" + pvi.ItemId);
+			KPIManager.instance.CallLogAction (KPIElement.ShopRestoreSuccessProduct.ToString() + "_" + pvi.ItemId);
 		} else {
 			if (OnProductPurchaseFinished != null) {
 				OnProductPurchaseFinished(pvi);
 			}
 			if (iapSuccessBlock != null) {
-				SingletonMono<KPIManager>.instance.CallLogAction (KPIElement.RemoveAdsSuccess.ToString());
+				KPIManager.instance.CallLogAction (KPIElement.RemoveAdsSuccess.ToString());
 				iapSuccessBlock (true);
 			}
 			Debug.LogError("Purchase product successful: " + pvi.ItemId);
@@ -160,7 +160,7 @@ public class IAPManager : SingletonMono<IAPManager>
 	public void onMarketPurchaseCancelled(PurchasableVirtualItem pvi)
 	{
 		if (iapSuccessBlock != null) {
-			SingletonMono<KPIManager>.instance.CallLogAction (KPIElement.RemoveAdsCancled.ToString());
+			KPIManager.instance.CallLogAction (KPIElement.RemoveAdsCancled.ToString());
 			iapSuccessBlock (false);
 		}
 		if (OnProductPurchaseCancelled != null) {
@@ -180,7 +180,7 @@ public class IAPManager : SingletonMono<IAPManager>
 		// A restore that succeeds but returns no items is reported to the callback as false; the
 		// "RestoreIAPSuccess" event is logged either way.
 		if (iapSuccessBlock != null) {
-			SingletonMono<KPIManager>.instance.CallLogAction (KPIElement.RestoreIAPSuccess.ToString());
+			KPIManager.instance.CallLogAction (KPIElement.RestoreIAPSuccess.ToString());
 			if(restoredCount > 0)
 				iapSuccessBlock (success);
 			else

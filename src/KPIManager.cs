@@ -25,7 +25,7 @@ public class KPIManager : SingletonMono<KPIManager> {
 			StartCoroutine (ads.RequestKPIIdMethod(delegate {
 				// The launch event is sent only after the id request completes, because
 				// CallLogAction needs the id.
-				SingletonMono<KPIManager> .instance.CallLogAction(KPIElement.Launched.ToString());
+				KPIManager.instance.CallLogAction(KPIElement.Launched.ToString());
 			}));
 
 		}

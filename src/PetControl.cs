@@ -23,8 +23,8 @@ public class PetControl : MonoBehaviour {
 	void Start () {
 		// Scaling in Start means SetupBigSize, called right after Instantiate, multiplies before
 		// this; the two factors combine either way.
-		if (SingletonMono<GameManager> .instance.scaleFactor > 0f) {
-			transform.localScale *= SingletonMono<GameManager> .instance.scaleFactor;
+		if (GameManager.instance.scaleFactor > 0f) {
+			transform.localScale *= GameManager.instance.scaleFactor;
 		}
 		if (showIdle) {
 			PlayIdleAnim ();
@@ -81,14 +81,14 @@ public class PetControl : MonoBehaviour {
 		spineAnim.Reset ();
 		spineAnim.state.SetAnimation (0, "PUT_IN", false);
 		spineAnim.state.AddAnimation(0, "WAITING", true, .5f);
-		SingletonMono<AudioManager>.instance.PlayPetStackSound();
+		AudioManager.instance.PlayPetStackSound();
 	}
 
 	public void PlayHitGroundAnim(){
 		spineAnim.Reset ();
 		spineAnim.state.SetAnimation (0, "FISRT_SMOKE", false);
 		spineAnim.state.AddAnimation(0, "WAITING", true, .5f);
-		SingletonMono<AudioManager>.instance.PlayPetStackSound();
+		AudioManager.instance.PlayPetStackSound();
 	}
 
 	public void Drop(float extraForce = -900){
@@ -153,7 +153,7 @@ public class PetControl : MonoBehaviour {
 		}
 		if(coll.gameObject.tag == "Finish") {
 			Debug.LogError("Gameover roi pa!!!!");
-			SingletonMono<GameManager> .instance.GameOver();
+			GameManager.instance.GameOver();
 		}
 	}
 }

@@ -28,7 +28,7 @@ public class PetSensor : MonoBehaviour
 	{
 		if (!isIdle && other.gameObject.tag == "PetCube") {
 			isIdle = true;
-			SingletonMono<DataManager>.instance.UpdateScore (1);
+			DataManager.instance.UpdateScore (1);
 			other.gameObject.GetComponent<PetControl> ().PlayStackOverAnim ();
 			Invoke ("NotMatch100Percent", 0.5f);
 		} else if (other.gameObject.tag == "BottomSensor") {
@@ -36,16 +36,16 @@ public class PetSensor : MonoBehaviour
 
 			if (!isIdle) {
 				isIdle = true;
-				SingletonMono<DataManager>.instance.UpdateScore (1);
+				DataManager.instance.UpdateScore (1);
 				other.gameObject.transform.parent.GetComponent<PetControl> ().PlayStackOverAnim ();
 			}
 
-			SingletonMono<GameManager>.instance.ShowTextEffect (PetCubeTextEffect.Perfect, 0.3f);
+			GameManager.instance.ShowTextEffect (PetCubeTextEffect.Perfect, 0.3f);
 			ShowMatchedEffect ();
 
 			this.gameObject.GetComponent<BoxCollider2D> ().enabled = false;
 			other.gameObject.GetComponent<BoxCollider2D> ().enabled = false;
-			SingletonMono<AudioManager> .instance.PlayPerfectSound();
+			AudioManager.instance.PlayPerfectSound();
 		}
 	}
 }

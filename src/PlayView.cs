@@ -17,23 +17,23 @@ public class PlayView : MonoBehaviour {
 
 	void OnEnable()
 	{
-		SingletonMono<AdsManager>.instance.ShowAdsBanner(true);
+		AdsManager.instance.ShowAdsBanner(true);
 	}
 
 	void Start()
 	{
-		soundImage.sprite = SingletonMono<AudioManager>.instance.SoundStatusSprite;
+		soundImage.sprite = AudioManager.instance.SoundStatusSprite;
 		ArrageButtons();
 	}
 
 	public void OnClickHomeButton()
 	{
 		// The menu ignores this button once the game has finished.
-		if (SingletonMono<GameManager>.instance.gameFinished) 
+		if (GameManager.instance.gameFinished) 
 		{
 			return;
 		}
-		SingletonMono<AudioManager>.instance.PlayButtonClickSound();
+		AudioManager.instance.PlayButtonClickSound();
 		ToggleButtonList();
 	}
 
@@ -43,70 +43,70 @@ public class PlayView : MonoBehaviour {
 			return;
 		}
 		canClickReplayButton = false;
-		SingletonMono<DataManager>.instance.replayCount++;
-		SingletonMono<ViewManager>.instance.HighlightButton(btn);
+		DataManager.instance.replayCount++;
+		ViewManager.instance.HighlightButton(btn);
 		ToggleButtonList();
-		SingletonMono<GameManager>.instance.ResetGame(true);
+		GameManager.instance.ResetGame(true);
 	}
 	
 	public void OnClickSoundButton(Button btn)
 	{
-		SingletonMono<ViewManager>.instance.HighlightButton(btn);
-		if (SingletonMono<AudioManager>.instance.SoundVolume > 0)
+		ViewManager.instance.HighlightButton(btn);
+		if (AudioManager.instance.SoundVolume > 0)
 		{
-			SingletonMono<AudioManager>.instance.SoundVolume = 0;
+			AudioManager.instance.SoundVolume = 0;
 		}
 		else
 		{
-			SingletonMono<AudioManager>.instance.SoundVolume = 1;	
+			AudioManager.instance.SoundVolume = 1;	
 		}
-		soundImage.sprite = SingletonMono<AudioManager>.instance.SoundStatusSprite;
+		soundImage.sprite = AudioManager.instance.SoundStatusSprite;
 	}
 	
 	public void OnClickRankingButton(Button btn)
 	{
-		SingletonMono<ViewManager>.instance.HighlightButton(btn);
+		ViewManager.instance.HighlightButton(btn);
 		// The list closes before the connection check, so it closes even when the offline dialog
 		// appears.
 		ToggleButtonList();
 		if (!Util.ConnectedToInternet()) {
-			SingletonMono<DialogManager>.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("No internet connection!", null));
+			DialogManager.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("No internet connection!", null));
 			return;
 		}
-		if (SingletonMono<GameCenterManager>.instance.connectedWithGameCenter)
+		if (GameCenterManager.instance.connectedWithGameCenter)
 		{
-			SingletonMono<ViewManager>.instance.ShowView(ViewIndex.LeaderBoardView);
+			ViewManager.instance.ShowView(ViewIndex.LeaderBoardView);
 		}
 		else 
 		{
-			SingletonMono<DialogManager>.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("You must login to Google Play to access Leaderboard.", null));
+			DialogManager.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("You must login to Google Play to access Leaderboard.", null));
 		}
 	}
 	
 	public void OnClickBackButton(Button btn)
 	{
-		SingletonMono<ViewManager>.instance.HighlightButton(btn);
+		ViewManager.instance.HighlightButton(btn);
 		// The banner is hidden before the reload.
-		SingletonMono<AdsManager>.instance.ShowAdsBanner(false);
+		AdsManager.instance.ShowAdsBanner(false);
 		Application.LoadLevel(Application.loadedLevel);
 	}
 
 	public void OnClickRemoveAdsButton(Button btn)
 	{
-		SingletonMono<ViewManager>.instance.HighlightButton(btn);
+		ViewManager.instance.HighlightButton(btn);
 		ToggleButtonList();
 		if (!Util.ConnectedToInternet()) {
-			SingletonMono<DialogManager>.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("No internet connection!", null));
+			DialogManager.instance.ShowDialog (DialogIndex.BasicDialog, new BasicDialogParam ("No internet connection!", null));
 			return;
 		}
-		SingletonMono<GameManager>.instance.ShowLoadingIndicator();
+		GameManager.instance.ShowLoadingIndicator();
 		
-		SingletonMono<IAPManager>.instance.BuyProduct("net.velnonix.petcube.iap.removeads", delegate(bool success) {
-			SingletonMono<GameManager>.instance.HideLoadingIndicator();
+		IAPManager.instance.BuyProduct("net.velnonix.petcube.iap.removeads", delegate(bool success) {
+			GameManager.instance.HideLoadingIndicator();
 			if (success) 
 			{
-				SingletonMono<AudioManager>.instance.PlayPurchaseSuccessSound();
-				SingletonMono<DataManager>.instance.RemoveAds = true;
+				AudioManager.instance.PlayPurchaseSuccessSound();
+				DataManager.instance.RemoveAds = true;
 				ArrageButtons();
 			}
 		});
@@ -115,7 +115,7 @@ public class PlayView : MonoBehaviour {
 	public void OnClickHideButtonList()
 	{
 		// A tap outside closes the list only when the game is not playing.
-		if (!SingletonMono<GameManager>.instance.IsPlaying)
+		if (!GameManager.instance.IsPlaying)
 		{
 			ToggleButtonList();
 		}
@@ -134,7 +134,7 @@ public class PlayView : MonoBehaviour {
 			{
 				buttonContainer.GetChild(i).GetComponent<MovableObject>().HideObject();
 			}
-			SingletonMono<GameManager>.instance.gameState = GameState.GamePlaying;
+			GameManager.instance.gameState = GameState.GamePlaying;
 		}
 		else
 		{
@@ -143,7 +143,7 @@ public class PlayView : MonoBehaviour {
 				buttonContainer.GetChild(i).GetComponent<MovableObject>().ShowObject();
 			}
 			canClickReplayButton = true;
-			SingletonMono<GameManager>.instance.gameState = GameState.GamePaused;
+			GameManager.instance.gameState = GameState.GamePaused;
 		}
 	}
 
@@ -153,7 +153,7 @@ public class PlayView : MonoBehaviour {
 	/// </summary>
 	void ArrageButtons()
 	{
-		if (SingletonMono<DataManager>.instance.RemoveAds) 
+		if (DataManager.instance.RemoveAds) 
 		{
 			Vector3 temp = Vector3.zero;
 			for (int i = 0; i < buttonContainer.childCount; i++)

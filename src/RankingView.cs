@@ -9,24 +9,24 @@ public class RankingView : MonoBehaviour {
 
 	void OnEnable()
 	{
-		SingletonMono<KPIManager>.instance.CallLogAction(KPIElement.ShowLeaderBoard.ToString());
+		KPIManager.instance.CallLogAction(KPIElement.ShowLeaderBoard.ToString());
 		// The banner stays hidden while the leaderboard is shown.
-		SingletonMono<AdsManager>.instance.ShowAdsBanner(false);
+		AdsManager.instance.ShowAdsBanner(false);
 
-		SingletonMono<GameManager>.instance.ShowLoadingIndicator();
+		GameManager.instance.ShowLoadingIndicator();
 		// The callback casts the data to List<RankingInfo>. The loading indicator stays up until
 		// the callback runs.
-		SingletonMono<GameCenterManager>.instance.LoadGCRankingData( delegate(object data) 
+		GameCenterManager.instance.LoadGCRankingData( delegate(object data) 
 		{
 			List<RankingInfo> lstGCData = (List<RankingInfo>)data;
 			scrollView.ShowScrollViewWithData(lstGCData);
-			SingletonMono<GameManager>.instance.HideLoadingIndicator();
+			GameManager.instance.HideLoadingIndicator();
 		});
 	}
 	
 	public void OnClickBackButton(Button btn)
 	{
-		SingletonMono<ViewManager>.instance.HighlightButton(btn);
+		ViewManager.instance.HighlightButton(btn);
 		Application.LoadLevel(Application.loadedLevel);
 	}
 }

@@ -37,7 +37,7 @@ public class SmoothMove : MonoBehaviour
 	{
 		while (startMove && timeCount < 1)
 		{
-			if (SingletonMono<GameManager> .instance.IsPlaying) {
+			if (GameManager.instance.IsPlaying) {
 				timeCount = timeCount + Time.deltaTime / movingTime;
 
 				cachedTransform.localPosition = Vector3.Lerp(startPosition, targetPosition, timeCount);
@@ -52,7 +52,7 @@ public class SmoothMove : MonoBehaviour
 			if (DestroyWhenFinish)
 				Destroy (this.gameObject);
 
-			SingletonMono<GameManager>.instance.GameOver ();
+			GameManager.instance.GameOver ();
 		}
 	}
 }

@@ -104,7 +104,7 @@ public class ViewManager :SingletonMono<ViewManager>
 			this._viewShowed = false;
 			curViewIndex = ViewIndex.None;
 
-			SingletonMono<GameManager>.instance.gameState = GameState.GamePlaying;
+			GameManager.instance.gameState = GameState.GamePlaying;
 			break;
 
 		case ViewIndex.GameOverView:
@@ -123,7 +123,7 @@ public class ViewManager :SingletonMono<ViewManager>
 
 	public void HighlightButton(Button btn)
 	{
-		SingletonMono<AudioManager> .instance.PlayButtonClickSound ();
+		AudioManager.instance.PlayButtonClickSound ();
 		StartCoroutine (DoHighlightButton (btn));
 	}
 

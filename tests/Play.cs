@@ -5,8 +5,8 @@ using UnityEngine;
 /// <summary>Starts the example's scene as a fresh install and drives it with the player's commands.</summary>
 static class Play
 {
-	public static GameManager game { get { return SingletonMono<GameManager>.instance; } }
-	public static DataManager data { get { return SingletonMono<DataManager>.instance; } }
+	public static GameManager game { get { return GameManager.instance; } }
+	public static DataManager data { get { return DataManager.instance; } }
 
 	public static void Start(int seed = 1)
 	{

@@ -140,7 +140,7 @@ public class PlayTests
 		Play.Start();
 		Play.Do("tap", "wait 2.5");
 		Rigidbody2D flying = Play.game.curPet.GetComponent<Rigidbody2D>();
-		SingletonMono<DialogManager>.instance.ShowDialog(DialogIndex.BasicDialog, new BasicDialogParam("Hello"));
+		DialogManager.instance.ShowDialog(DialogIndex.BasicDialog, new BasicDialogParam("Hello"));
 		Play.Do("tap", "click btnOK");
 		Play.game.ShowLoadingIndicator();
 		Play.Do("tap");

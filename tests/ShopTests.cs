@@ -17,7 +17,7 @@ public class ShopTests
 		return GameObject.Find("grid").transform.GetChild(index).Find(field).GetComponent<Text>().text;
 	}
 
-	static AdsManager ads { get { return SingletonMono<AdsManager>.instance; } }
+	static AdsManager ads { get { return AdsManager.instance; } }
 
 	[Fact]
 	public void TheLeaderboardShowsTheReportedBestOnlineAndSignedIn()
@@ -41,9 +41,9 @@ public class ShopTests
 	public void TestDataFillsTwentyRowsAndLongNamesAreCut()
 	{
 		Play.Start();
-		SingletonMono<GameCenterManager>.instance.usingTestData = true;
+		GameCenterManager.instance.usingTestData = true;
 		Play.Do("wait 0.1");
-		SingletonMono<GameCenterManager>.instance.rankingData[0].userName = "  a rather long player name ";
+		GameCenterManager.instance.rankingData[0].userName = "  a rather long player name ";
 		Play.Do("click btnRanking");
 		Assert.Equal(20, GameObject.Find("grid").transform.childCount);
 		Assert.Equal("a rather long...", Row(0, "name"));
@@ -164,7 +164,7 @@ public class ShopTests
 		Play.Start();
 		Play.Do("wait 0.1");
 		bool? paid = null;
-		SingletonMono<IAPManager>.instance.BuyProduct("no.such.item", success => paid = success);
+		IAPManager.instance.BuyProduct("no.such.item", success => paid = success);
 		Assert.False(paid);
 	}
 }

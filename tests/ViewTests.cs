@@ -94,7 +94,7 @@ public class ViewTests
 		Play.Start();
 		Play.Do("wait 0.1");
 		bool ran = false;
-		SingletonMono<DialogManager>.instance.ShowDialog(DialogIndex.BasicDialog, new BasicDialogParam("Hello", () => ran = true));
+		DialogManager.instance.ShowDialog(DialogIndex.BasicDialog, new BasicDialogParam("Hello", () => ran = true));
 		Play.Do("click btnOK");
 		Assert.True(ran);
 		Assert.False(Play.Shows("BasicDialog(Clone)"));
