@@ -83,7 +83,7 @@ public class AudioManager : SingletonMono<AudioManager> {
         AudioSource.PlayClipAtPoint(purchaseSuccess, Vector3.zero, SoundVolume);
     }
 
-    public void PlayNextStageSoundSound()
+    public void PlayNextStageSound()
     {
         AudioSource.PlayClipAtPoint(nextStage, Vector3.zero, SoundVolume);
     }

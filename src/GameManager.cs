@@ -121,7 +121,7 @@ public class GameManager : SingletonMono<GameManager> {
 	/// time by 0.15 s (3, 2.85, 2.7 ...), never below 0.15 s.
 	/// </summary>
 	void MakeGameHarder(){
-		AudioManager.instance.PlayNextStageSoundSound();
+		AudioManager.instance.PlayNextStageSound();
 		ShowTextEffect (PetCubeTextEffect.NextStage);
 		bigPetNumber++;
 		sizeLevel++;

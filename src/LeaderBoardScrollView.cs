@@ -19,7 +19,7 @@ public class LeaderBoardScrollView: MonoBehaviour {
 
 	private List<Transform> temp;
 
-	void GetComponent(){
+	void InitComponents(){
 		rectTranform = GetComponent<RectTransform>();
 		rowPrefab =(GameObject) Resources.Load ("Prefabs/GUI/ranking_row", typeof(GameObject));
 	}
@@ -45,7 +45,7 @@ public class LeaderBoardScrollView: MonoBehaviour {
 	}
 	public void ShowScrollViewWithData(List<RankingInfo> lstData)
 	{
-		GetComponent ();
+		InitComponents ();
 		int lstItemCount = lstData.Count;
 		grid.GetComponent<RectTransform> ().offsetMin = Vector2.zero;
 		grid.GetComponent<RectTransform> ().offsetMax = Vector2.zero;
