@@ -138,10 +138,7 @@ public class EAdManager : MonoBehaviour {
 
 	private AdRequest createAdRequest()
 	{
-		AdRequest.Builder requestBuilder = new AdRequest.Builder ();
-
-		AdRequest request = requestBuilder.Build();
-		return request;
+		return new AdRequest.Builder ().Build ();
 	}
 
 	// Reward Video

@@ -40,7 +40,7 @@ public class GameManager : SingletonMono<GameManager> {
 	// Use this for initialization
 	void Start () {
 		//always detect scale game factor according to 16:9
-		float screenRatio = (float)Screen.height / (float)Screen.width;
+		float screenRatio = (float)Screen.height / Screen.width;
 		// A 16:9 portrait screen gives a ratio near 1.78, so scaleFactor is about 1; a taller
 		// 19.5:9 screen gives about 2.17 / 1.78 = 1.22.
 		scaleFactor = screenRatio/ 1.78f;
@@ -326,8 +326,7 @@ public class GameManager : SingletonMono<GameManager> {
 	}
 
 	public void ShowTextEffect(PetCubeTextEffect textType, float moveTime = 0.3f){
-		GameObject _target = DataManager.instance.dicTextEffect [textType];
-		GameObject tmpGO = Instantiate (_target) as GameObject;
+		GameObject tmpGO = Instantiate (DataManager.instance.dicTextEffect [textType]) as GameObject;
 		tmpGO.transform.position = new Vector3(0f, 1.5f, 0f);
 		tmpGO.transform.localScale = Vector3.zero;
 		iTween.ScaleTo (tmpGO, iTween.Hash ("scale", 1.1f * Vector3.one * scaleFactor, "time", 0.5f, "easeType", iTween.EaseType.easeOutBounce));

@@ -69,7 +69,7 @@ public class HomeView : MonoBehaviour {
 		GameManager.instance.ShowLoadingIndicator();
 		// The callback hides the loading indicator on both outcomes. A failed purchase shows no
 		// dialog.
-		IAPManager.instance.BuyProduct("net.velnonix.petcube.iap.removeads", delegate(bool success) {
+		IAPManager.instance.BuyProduct(IAPAssets.NO_ADS_PRODUCT_ID, delegate(bool success) {
 			GameManager.instance.HideLoadingIndicator();
 			if (success) 
 			{

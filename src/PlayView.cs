@@ -101,7 +101,7 @@ public class PlayView : MonoBehaviour {
 		}
 		GameManager.instance.ShowLoadingIndicator();
 		
-		IAPManager.instance.BuyProduct("net.velnonix.petcube.iap.removeads", delegate(bool success) {
+		IAPManager.instance.BuyProduct(IAPAssets.NO_ADS_PRODUCT_ID, delegate(bool success) {
 			GameManager.instance.HideLoadingIndicator();
 			if (success) 
 			{
@@ -127,8 +127,7 @@ public class PlayView : MonoBehaviour {
 	/// </summary>
 	void ToggleButtonList()
 	{
-		bool obStatus = buttonContainer.GetChild(0).GetComponent<MovableObject>().ObjectShowed;
-		if (obStatus)
+		if (buttonContainer.GetChild(0).GetComponent<MovableObject>().ObjectShowed)
 		{
 			for (int i = 0; i < buttonContainer.childCount; i++)
 			{

@@ -15,7 +15,7 @@ public class SmoothMove : MonoBehaviour
 
 	public void MoveToPosition(Vector3 targetPos, float moveTime = 3)
 	{
-		this.cachedTransform = base.transform;
+		this.cachedTransform = transform;
 		this.movingTime = moveTime;
 		startPosition = this.cachedTransform.localPosition;
 		targetPosition = targetPos;
